@@ -20,9 +20,10 @@ namespace Common.SimpleLogger
             // Day and month are not zero-padded, so day 5 of month 3 gives
             // log{prefix}_5_3_{year}.txt.
             string path = Path.Combine(LOGS_DIR, string.Format("log{0}_{1}_{2}_{3}.txt", File_Prefix, t.Day, t.Month, t.Year));
-            StreamWriter file = File.AppendText(path);
-            file.WriteLine(string.Format("{0}, {1}", DateTime.Now, text));
-            file.Close();
+            using (StreamWriter file = File.AppendText(path))
+            {
+                file.WriteLine(string.Format("{0}, {1}", DateTime.Now, text));
+            }
         }
 
         public static void AddLog2(string text, string clientId = "")
@@ -40,11 +41,12 @@ namespace Common.SimpleLogger
             Directory.CreateDirectory(pathDir);
 
             string filepath = Path.Combine(pathDir, string.Format("log_{0}_{1}_{2}.txt", dtNow.Day, dtNow.Month, dtNow.Year));
-            StreamWriter file = File.AppendText(filepath);
-            // One captured timestamp names both the folder and the line, so an entry written at
-            // midnight stays in one day.
-            file.WriteLine(string.Format("{0}, {1}", dtNow, text));
-            file.Close();
+            using (StreamWriter file = File.AppendText(filepath))
+            {
+                // One captured timestamp names both the folder and the line, so an entry written at
+                // midnight stays in one day.
+                file.WriteLine(string.Format("{0}, {1}", dtNow, text));
+            }
         }
 
         public static void AddLogEx(Exception ex, string err_index)
