@@ -10,10 +10,10 @@ namespace Common.SimpleLogger
         /// </summary>
         public static string ClearPath(this string path)
         {
-            string[] substriTorem = new string[] { "\"", "'" };
+            string[] substringsToReplace = new string[] { "\"", "'" };
 
             string source = path;
-            foreach (string substr in substriTorem)
+            foreach (string substr in substringsToReplace)
                 source = source.Replace(substr, "_");
 
             return source;
